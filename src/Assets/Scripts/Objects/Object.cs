@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Object : MonoBehaviour
+{
+    public string id;
+    public GameObject vfx;
+    public float latitude;
+    public Vector3 colliderDimensions;
+}
