@@ -99,6 +99,21 @@ public class PlayerMovement : NetworkBehaviour
         inputs.Normal.Disable();
     }
 
+    public bool NetworkisObject
+    {
+        set => isObject = value;
+    }
+
+    public Vector3 NetworkcolliderDimensions
+    {
+        set
+        {
+            Vector3 old = colliderDimensions;
+            colliderDimensions = value;
+            if (!old.Equals(value)) ChangeColliderDimensions(old, value);
+        }
+    }
+
     public int ToInt(bool value)
     {
         return value ? 1 : 0;

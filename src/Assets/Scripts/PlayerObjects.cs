@@ -10,6 +10,16 @@ public class PlayerObjects : NetworkBehaviour
     [SyncVar(hook = nameof(ChangeObject))]
     public int activeObjIndex = -1;
 
+    public int NetworkactiveObjIndex
+    {
+        set
+        {
+            int old = activeObjIndex;
+            activeObjIndex = value;
+            if (old != value) ChangeObject(old, value);
+        }
+    }
+
     public int FindObject(Object obj)
     {
         string id = obj.id;

@@ -1,0 +1,6 @@
+using Mirror;
+
+public struct PlayerLobbyStruct : NetworkMessage
+{
+    public string name;
+}
