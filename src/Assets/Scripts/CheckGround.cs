@@ -33,4 +33,14 @@ public class CheckGround : MonoBehaviour
     {
         count--;
     }
+
+    void OnEnable()
+    {
+        input.Enable();
+    }
+
+    void OnDisable()
+    {
+        input.Disable();
+    }
 }
