@@ -33,17 +33,18 @@ player.layer = 1;
 player.AddComponent<Rigidbody>();
 var box = player.GetComponent<BoxCollider>();
 box.center = Vector3.up;
-var pm = Set(player.AddComponent<PlayerMovement>(), "camParent", pivot.transform, "colliderText", player.AddComponent<TextMeshProUGUI>(), "m_collider", box, "groundCheck", ground.transform);
+var movement = Set(player.AddComponent<PlayerMovement>(), "camParent", pivot.transform, "colliderText", player.AddComponent<TextMeshProUGUI>(), "m_collider", box, "groundCheck", ground.transform);
 Set(player.AddComponent<PlayerObjects>(), "listObjects", props, "VFXParent", vfx.transform);
 Set(player.AddComponent<Metamorfosis>(), "camParent", pivot.transform, "cam", cam.transform);
-Set(pivot.AddComponent<MouseLook>(), "playerBody", player.transform, "pm", pm);
+Set(pivot.AddComponent<MouseLook>(), "playerBody", player.transform, "pm", movement);
 Set(pivot.AddComponent<CameraCheck>(), "cam", cam.transform);
-Set(ground.AddComponent<CheckGround>(), "pm", pm);
+Set(ground.AddComponent<CheckGround>(), "pm", movement);
 network.playerPrefab = player;
 
 foreach (GameObject go in new[] { menu, lobbyList, playerList, floor, wall }.Concat(props)) MonoBehaviour.Wake(go);
 MonoBehaviour.Frame();
 
+PlayerMovement pm = null; // the local player, once hosting spawns it
 bool rotating = false;
 string line;
 while ((line = Console.ReadLine()) != null)
@@ -51,7 +52,6 @@ while ((line = Console.ReadLine()) != null)
     Console.WriteLine("> " + line);
     string[] w = line.Split(' ');
     float Arg(int i) => float.Parse(w[i]);
-    pm = MonoBehaviour.FindObjectOfType<PlayerMovement>();
     int frames = 1;
     switch (w[0])
     {
