@@ -42,7 +42,7 @@ public class Metamorfosis : NetworkBehaviour
 
                 //Change on server
                 CmdChangeObjectMode(gameObject);
-                CmdChangeColliderDimensions(gameObject);
+                CmdChangeColliderDimensions(gameObject, colliderDimensions);
             }
         }
     }
@@ -68,12 +68,12 @@ public class Metamorfosis : NetworkBehaviour
     }
 
     [Command]
-    private void CmdChangeColliderDimensions(GameObject target)
+    private void CmdChangeColliderDimensions(GameObject target, Vector3 dimensions)
     {
         if (!isServer) return;
         if (target != gameObject) return;
 
-        target.GetComponent<PlayerMovement>().NetworkcolliderDimensions = colliderDimensions;
+        target.GetComponent<PlayerMovement>().NetworkcolliderDimensions = dimensions;
     }
 
     [Command]
