@@ -12,7 +12,7 @@ public class JobTests
     [InlineData("leave|name Alpha|create|leave|find", @"> leave\nscene=|> leave\nServidor Terminado\n.* server=False client=False cursor=None|0 lobbies founded!")]
     [InlineData("name A|create|start", @"> start\nscene=Game")]
     [InlineData("walk 0 1|name A|create|walk 0 1|look 300 0|walk 1 0|walk 0 0", @"cursor=None\n> name|velocity=\(0.00, -9.81, 26.10\)|velocity=\(0.00, -9.81, -26.10\)|> walk 0 0|velocity=\(0.00, -9.81, 0.00\)")]
-    [InlineData("name A|create|land|land|lift|jump", @"> lift|grounded=True|> jump|grounded=False")]
+    [InlineData("name A|create|land|land|lift|jump|lift|land", @"> lift|grounded=True|> jump|grounded=False|grounded=True")]
     [InlineData("name A|create|look 0 200|look 0 -300|look 150 0|click|look 100 0|rotate|wait 49", "pitch=320.00|yaw=45.00 pitch=25.00 view=45.00|yaw=45.00 pitch=25.00 view=75.00|yaw=95.00 pitch=25.00 view=75.00")]
     [InlineData("name A|create|look 600 0", @"camera=1.40|> look|camera=4.00")]
     [InlineData("name A|create|click|look 600 0|click|look -450 0|click|look -300 0|click", @"> click|object=False|> click|object=False|> click|height=0.80 object=True collider=\(0.80, 1.20, 0.80\) centre=\(0.00, 0.60, 0.00\) text=\(0.80, 1.20, 0.80\) look=BarrelLook|> click|height=0.50 object=True collider=\(1.00, 1.00, 1.00\) centre=\(0.00, 0.50, 0.00\) text=\(1.00, 1.00, 1.00\) look=CrateLook")]

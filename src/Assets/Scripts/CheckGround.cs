@@ -31,7 +31,7 @@ public class CheckGround : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        count--;
+        if (count > 0) count--;
     }
 
     void OnEnable()
