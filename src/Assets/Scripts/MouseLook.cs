@@ -62,10 +62,10 @@ public class MouseLook : MonoBehaviour
         if (!pm.isObject) return;
         if (!isRotating) return;
 
-        Vector3 players = new Vector3(0, speedRotation, 0) * Time.deltaTime;
+        Vector3 rotation = new Vector3(0, speedRotation, 0) * Time.deltaTime;
 
-        pm.Rotate(players);
-        transform.Rotate(-players, Space.World);
+        pm.Rotate(rotation);
+        transform.Rotate(-rotation, Space.World);
     }
 
     void ClampAngle()
