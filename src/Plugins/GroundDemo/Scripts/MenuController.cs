@@ -114,10 +114,10 @@ public class MenuController : EOSLobby
         {
             LobbyItemMenu item = Instantiate(lobbyItem, Vector3.zero, Quaternion.identity, lobbyListParent.transform);
 
-            Epic.OnlineServices.Lobby.Attribute lobbyName = new Epic.OnlineServices.Lobby.Attribute();
-            det.CopyAttributeByKey(new LobbyDetailsCopyAttributeByKeyOptions() { AttrKey = AttributeKeys[0], }, out lobbyName);
+            Epic.OnlineServices.Lobby.Attribute lobbyNameAttribute;
+            det.CopyAttributeByKey(new LobbyDetailsCopyAttributeByKeyOptions() { AttrKey = AttributeKeys[0], }, out lobbyNameAttribute);
 
-            string nameStr = lobbyName.Data.Value.AsUtf8.Length > 30 ? lobbyName.Data.Value.AsUtf8.Substring(0, 27).Trim() + "..." : lobbyName.Data.Value.AsUtf8;
+            string nameStr = lobbyNameAttribute.Data.Value.AsUtf8.Length > 30 ? lobbyNameAttribute.Data.Value.AsUtf8.Substring(0, 27).Trim() + "..." : lobbyNameAttribute.Data.Value.AsUtf8;
 
             int playerCount = (int)det.GetMemberCount(new LobbyDetailsGetMemberCountOptions());
 
